@@ -283,4 +283,19 @@ public class GameTests
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("ad: level fail", Printed);
     }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void WaterScrollsAtItsRate(bool bump)
+    {
+        Mainmainu.currentLevel = 1;
+        Engine.Load(2);
+        ScrollingUVs water = GameObject.FindObjectsOfType<ScrollingUVs>()[0];
+        water.uvAnimationRate = new Vector2(0.5f, 0.25f);
+        water.ScrollBump = bump;
+        Wait(2);
+        Assert.Equal(new Vector2(1, 0.5f), Program.water.GetTextureOffset("_MainTex"));
+        Assert.Equal(bump ? new Vector2(1, 0.5f) : Vector2.zero, Program.water.GetTextureOffset("_BumpMap"));
+    }
 }

@@ -11,5 +11,12 @@ public class ScrollingUVs : MonoBehaviour
 
     void LateUpdate()
     {
+        uvOffset += uvAnimationRate * Time.deltaTime;
+        Material material = GetComponent<Renderer>().materials[materialIndex];
+        material.SetTextureOffset(textureName, uvOffset);
+        if (ScrollBump)
+        {
+            material.SetTextureOffset(bumpName, uvOffset);
+        }
     }
 }
