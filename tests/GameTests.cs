@@ -122,6 +122,29 @@ public class GameTests
     }
 
     [Fact]
+    public void GunShopStepsPricesAndBuys()
+    {
+        Open(1);
+        Menu.GunSelectBtn("Prev");
+        Menu.GunSelectBtn("Next");
+        Engine.Step();
+        Assert.Equal((1, "200"), (Menu.GunActive, Menu.GunPrice.text));
+        Menu.GunSelectBtn("Next");
+        PlayerPrefs.SetInt("TotalCoins", 500);
+        Menu.BuyGun();
+        Assert.Equal((1, 100), (PlayerPrefs.GetInt("Gun2"), PlayerPrefs.GetInt("TotalCoins")));
+        Menu.GunSelectBtn("Next");
+        Menu.BuyGun();
+        Engine.Step();
+        Assert.Equal((0, "100", "600"), (PlayerPrefs.GetInt("Gun3"), Menu.TotalCoins.text, Menu.GunPrice.text));
+        for (int i = 0; i < 4; i++)
+        {
+            Menu.GunSelectBtn("Next");
+        }
+        Assert.Equal(5, Menu.GunActive);
+    }
+
+    [Fact]
     public void LinksAndRewardedVideo()
     {
         Open(1);

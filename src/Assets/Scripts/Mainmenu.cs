@@ -123,12 +123,14 @@ public class Mainmainu : MonoBehaviour
     {
         if (Pid == "Prev")
         {
-            Price = 200 * GunActive;
+            GunActive = System.Math.Max(GunActive - 1, 0);
         }
         else if (Pid == "Next")
         {
-         
+            GunActive = System.Math.Min(GunActive + 1, 5);
         }
+        Price = 200 * GunActive;
+        PlayerPrefs.SetInt("GunValue", Price);
     }
     public void RewardedVideo()
     {
