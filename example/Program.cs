@@ -38,10 +38,7 @@ public static class Program
     {
         if (command == "wait")
         {
-            for (float time = 0; time < float.Parse(arg); time += Engine.FrameTime)
-            {
-                Engine.Step();
-            }
+            Wait(float.Parse(arg));
             return;
         }
         if (command == "score")
@@ -62,6 +59,14 @@ public static class Program
             Engine.objects[0].SendMessage(command, int.TryParse(arg, out int number) ? number : arg);
         }
         Engine.Step();
+    }
+
+    public static void Wait(float seconds)
+    {
+        for (float time = 0; time < seconds; time += Engine.FrameTime)
+        {
+            Engine.Step();
+        }
     }
 
     static GameObject Find(string name)

@@ -31,14 +31,6 @@ public class GameTests
         Engine.Step();
     }
 
-    static void Wait(float seconds)
-    {
-        for (float time = 0; time < seconds; time += Engine.FrameTime)
-        {
-            Engine.Step();
-        }
-    }
-
     static Transform Map(int level)
     {
         return Game.levels.transform.GetChild(level - 1);
@@ -48,9 +40,9 @@ public class GameTests
     public void LoadingBarFillsThenOpensTheMenuAtSix()
     {
         Open(0);
-        Wait(1.9375f);
+        Program.Wait(1.9375f);
         Assert.Equal("32 %", GameObject.FindObjectsOfType<loading>()[0].load.text);
-        Wait(3.9375f);
+        Program.Wait(3.9375f);
         Assert.Equal(0, Application.loadedLevel);
         Engine.Step();
         Assert.Equal(1, Application.loadedLevel);
@@ -204,11 +196,11 @@ public class GameTests
         Open(2, 1);
         Game.score = 11000;
         Engine.Step();
-        Wait(3.9375f);
+        Program.Wait(3.9375f);
         Assert.False(Game.completePanel.activeSelf);
         Engine.Step();
         Assert.True(Game.completePanel.activeSelf && !Game.DinoContPanal.activeSelf);
-        Wait(0.5f);
+        Program.Wait(0.5f);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("ad: level clear", Printed);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsCompleted"));
@@ -222,7 +214,7 @@ public class GameTests
         PlayerPrefs.SetInt("LevelsCompleted", completed);
         Open(2, level);
         Game.score = 100000;
-        Wait(2);
+        Program.Wait(2);
         Assert.Equal(after, PlayerPrefs.GetInt("LevelsCompleted"));
     }
 
@@ -232,15 +224,15 @@ public class GameTests
         Open(2);
         Game.Puse();
         Assert.True(Game.Pusepanal.activeSelf && !Game.DinoContPanal.activeSelf);
-        Wait(0.5f);
+        Program.Wait(0.5f);
         Assert.Equal(0, Time.timeScale);
         Game.gameObject.SendMessage("FailPanal", null);
-        Wait(1);
+        Program.Wait(1);
         Assert.DoesNotContain("ad: level fail", Printed);
         Game.Resume();
         Assert.True(!Game.Pusepanal.activeSelf && Game.DinoContPanal.activeSelf);
         Assert.Equal(1, Time.timeScale);
-        Wait(0.5f);
+        Program.Wait(0.5f);
         Assert.Contains("ad: level fail", Printed);
     }
 
@@ -302,7 +294,7 @@ public class GameTests
         Open(2);
         Game.gameObject.SendMessage("FailPanal", null);
         Assert.True(Game.FailPanel.activeSelf && !Game.DinoContPanal.activeSelf);
-        Wait(0.5f);
+        Program.Wait(0.5f);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("ad: level fail", Printed);
     }
@@ -317,7 +309,7 @@ public class GameTests
         ScrollingUVs water = GameObject.FindObjectsOfType<ScrollingUVs>()[0];
         water.uvAnimationRate = new Vector2(0.5f, 0.25f);
         water.ScrollBump = bump;
-        Wait(2);
+        Program.Wait(2);
         Assert.Equal(new Vector2(1, 0.5f), Program.water.GetTextureOffset("_MainTex"));
         Assert.Equal(bump ? new Vector2(1, 0.5f) : Vector2.zero, Program.water.GetTextureOffset("_BumpMap"));
     }
