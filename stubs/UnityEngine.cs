@@ -183,6 +183,11 @@ namespace UnityEngine
         {
             Engine.invokes.Add((this, methodName, Engine.time + time));
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(v => v.target == this && v.method == methodName);
+        }
     }
 
     public class Collider : Component

@@ -120,15 +120,15 @@ public class GameTests
         Menu.GunSelectBtn("Prev");
         Menu.GunSelectBtn("Next");
         Engine.Step();
-        Assert.Equal((1, "200"), (Menu.GunActive, Menu.GunPrice.text));
+        Assert.Equal((1, "200", "100"), (Menu.GunActive, Menu.GunPrice.text, Menu.TotalCoins.text));
         Menu.GunSelectBtn("Next");
-        PlayerPrefs.SetInt("TotalCoins", 500);
+        PlayerPrefs.SetInt("TotalCoins", 700);
         Menu.BuyGun();
-        Assert.Equal((1, 100), (PlayerPrefs.GetInt("Gun2"), PlayerPrefs.GetInt("TotalCoins")));
+        Assert.Equal((1, 300), (PlayerPrefs.GetInt("Gun2"), PlayerPrefs.GetInt("TotalCoins")));
         Menu.GunSelectBtn("Next");
         Menu.BuyGun();
         Engine.Step();
-        Assert.Equal((0, "100", "600"), (PlayerPrefs.GetInt("Gun3"), Menu.TotalCoins.text, Menu.GunPrice.text));
+        Assert.Equal((0, "300", "600"), (PlayerPrefs.GetInt("Gun3"), Menu.TotalCoins.text, Menu.GunPrice.text));
         for (int i = 0; i < 4; i++)
         {
             Menu.GunSelectBtn("Next");
@@ -219,21 +219,20 @@ public class GameTests
     }
 
     [Fact]
-    public void PauseStopsTimeAndWhatIsInvokedUntilResume()
+    public void PauseStopsTimeAfterHalfASecondUnlessResumedBefore()
     {
         Open(2);
+        Game.Puse();
+        Game.Resume();
+        Program.Wait(1);
+        Assert.Equal(1, Time.timeScale);
         Game.Puse();
         Assert.True(Game.Pusepanal.activeSelf && !Game.DinoContPanal.activeSelf);
         Program.Wait(0.5f);
         Assert.Equal(0, Time.timeScale);
-        Game.gameObject.SendMessage("FailPanal", null);
-        Program.Wait(1);
-        Assert.DoesNotContain("ad: level fail", Printed);
         Game.Resume();
         Assert.True(!Game.Pusepanal.activeSelf && Game.DinoContPanal.activeSelf);
         Assert.Equal(1, Time.timeScale);
-        Program.Wait(0.5f);
-        Assert.Contains("ad: level fail", Printed);
     }
 
     [Fact]

@@ -182,6 +182,7 @@ public class GameManager : MonoBehaviour
     {
         Pusepanal.SetActive(false);
         DinoContPanal.SetActive(true);
+        CancelInvoke("adsPuse");
         Time.timeScale = 1f;
     }
     public void RateUs()

@@ -74,7 +74,10 @@ public class Mainmainu : MonoBehaviour
     }
     private void Update()
     {
-        PlayerPrefs.SetInt("TotalCoins", 100);
+        if (!PlayerPrefs.HasKey("TotalCoins"))
+        {
+            PlayerPrefs.SetInt("TotalCoins", 100);
+        }
         GunPrice.text = PlayerPrefs.GetInt("GunValue").ToString();
         TotalCoins.text = PlayerPrefs.GetInt("TotalCoins").ToString();
         if (GunActive == 0)
