@@ -94,7 +94,7 @@ public class Mainmainu : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("TotalCoins") >= Price)
         {
-            PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - Price); ;
+            PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - Price);
             if (instance.GunActive == 0)
             {
                 PlayerPrefs.SetInt("Gun0", 1);
