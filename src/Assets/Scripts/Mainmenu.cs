@@ -122,13 +122,13 @@ public class Mainmainu : MonoBehaviour
         }
     }
 
-    public void GunSelectBtn(string Pid)
+    public void GunSelectBtn(string direction)
     {
-        if (Pid == "Prev")
+        if (direction == "Prev")
         {
             GunActive = System.Math.Max(GunActive - 1, 0);
         }
-        else if (Pid == "Next")
+        else if (direction == "Next")
         {
             GunActive = System.Math.Min(GunActive + 1, 5);
         }
